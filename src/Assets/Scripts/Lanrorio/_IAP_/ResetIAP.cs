@@ -1,0 +1,8 @@
+using DraraLix.Store;
+using UnityEngine.Purchasing;
+using UnityEngine;
+
+public class ResetIAP : MonoBehaviour
+{
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Assets.Scripts
+{
+    public class TutorialInputScript : MonoBehaviour {
+
+        public void Update () {
+            
+        }
+    }
+}

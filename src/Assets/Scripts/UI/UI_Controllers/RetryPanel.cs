@@ -1,0 +1,7 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+public class UIRetryPanel : UIPanel {
+
+}

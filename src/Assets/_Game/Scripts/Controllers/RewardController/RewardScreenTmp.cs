@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class RewardScreenTmp : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
