@@ -75,7 +75,7 @@ namespace DraraLix.Social
         {
             if (success)
             {
-                GetPlayerHighscore("YOUR_LEADERBOARD_ID");
+                GetPlayerHighscore("LEADERBOARD_ID_HIGHSCORE");
             }
             else
             {

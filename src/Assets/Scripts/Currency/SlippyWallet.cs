@@ -72,6 +72,7 @@ public class SlippyWallet : MonoBehaviour
             // EarnedCubes is greater than 0 here, but subtracting may result in a negative
             // earned cube amount that needs to be handled.
             earnedCubes -= amount;
+            SaveGCubes();
 
             // If after subtracting we result in a negative value, we need to take those cubes instead
             // from the boughtCubes pot.

@@ -55,7 +55,7 @@ namespace DraraLix.Core
         {
             switch (newState)
             {
-                case GameState.Menu:
+                case GameState.MainMenu:
                     if (EventContainer.Instance.PreviousState == GameState.GameOver)
                     {
                         SaveStats();

@@ -1,4 +1,3 @@
-using DraraLix.Store;
 using UnityEngine.Purchasing;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
-using DraraLix.UI;
 using DraraLix.Core;
 using DraraLix.Social;
-using DraraLix.Store;
 
 public class ScoreManager : MonoBehaviour
 {
@@ -260,11 +258,6 @@ public class ScoreManager : MonoBehaviour
             }
         }
 
-        if (gameOverPanel != null)
-        {
-            gameOverPanel.SetHighscore();
-        }
-
         SetNewScore(CurrentScore);
 
         if (CurrentScore > currentBestHighscore)
@@ -277,6 +270,11 @@ public class ScoreManager : MonoBehaviour
             {
                 mainMenu.UpdateHighScore(CurrentScore);
             }
+        }
+
+        if (gameOverPanel != null)
+        {
+            gameOverPanel.SetHighscore();
         }
 
         if(CurrentScore > 1000)

@@ -1,0 +1,6 @@
+public enum ShakeStrength
+{
+    Subtle,
+    Medium,
+    Extreme
+}

@@ -1,0 +1,14 @@
+namespace DraraLix.Core
+{
+    public enum GameState
+    {
+        Menu,
+        MainMenu,
+        InGame,
+        GameOver,
+        Reward,
+        Skin,
+        Tutorial,
+        CurrencyShop
+    }
+}

@@ -1,0 +1,7 @@
+namespace DraraLix.Core
+{
+    public enum PopupType
+    {
+        Social
+    }
+}

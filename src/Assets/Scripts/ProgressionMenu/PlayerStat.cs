@@ -1,0 +1,13 @@
+namespace DraraLix.Core
+{
+    public enum PlayerStat
+    {
+        ScoreTotalToday,
+        ScoreSession,
+        JumpsTotalToday,
+        JumpSession,
+        CurrencyTotalToday,
+        CurrencySession,
+        CurrentRound
+    }
+}

@@ -1,0 +1,8 @@
+namespace DraraLix.Core
+{
+    public enum SkinType
+    {
+        World,
+        Player
+    }
+}

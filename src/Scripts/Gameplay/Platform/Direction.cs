@@ -1,0 +1,9 @@
+namespace DraraLix.Core
+{
+    public enum Direction
+    {
+        WorldForward,
+        WorldLeft,
+        WorldRight
+    }
+}

@@ -1,0 +1,9 @@
+namespace DraraLix.Core
+{
+    public enum TweenTarget
+    {
+        Position,
+        Scale,
+        All
+    }
+}

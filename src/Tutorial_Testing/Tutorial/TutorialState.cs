@@ -1,0 +1,6 @@
+namespace DraraLix.Tutorial
+{
+    public enum TutorialState
+    {
+    }
+}
