@@ -1,6 +1,6 @@
 // Stand-in for the Google Play Games plugin's PlayGamesPlatform: not the real sign-in and games
 // service, but a local one. Sign-in succeeds; achievement progress and each board's best score are
-// kept in a small text file (the "backend"), and callbacks are answered on the next frame.
+// kept in a small text file (the "backend"); callbacks are answered on the next frame, a sign-in half a second later.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -69,7 +69,7 @@ namespace GooglePlayGames
             public void Authenticate(Action<bool> callback)
             {
                 Debug.Log("[PlayGames stand-in] sign-in: success");
-                Host.Post(() => { authenticated = true; callback?.Invoke(true); });
+                Host.Post(() => { authenticated = true; callback?.Invoke(true); }, 0.5f);
             }
         }
 

@@ -42,7 +42,7 @@ namespace UnityEngine
         private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         private static readonly List<Collider> colliders = new List<Collider>();
         private static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-        private static readonly List<Action> posted = new List<Action>();
+        private static readonly List<(Action action, float at)> posted = new List<(Action, float)>();
         private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         private static bool loading;
         private static bool mouseDownNext, mouseUpNext;
@@ -117,10 +117,13 @@ namespace UnityEngine
                     Send(b, "Update");
             }
             Guard(TweenUpdate);
-            foreach (Action action in posted.ToArray())
+            foreach ((Action action, float at) post in posted.ToArray())
             {
-                posted.Remove(action);
-                Guard(action);
+                if (Time.unscaledTime >= post.at)
+                {
+                    posted.Remove(post);
+                    Guard(post.action);
+                }
             }
             foreach (Coroutine c in coroutines.ToArray())
             {
@@ -233,8 +236,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Runs the action on the next frame, as a service's callback arrives.</summary>
-        public static void Post(Action action) { posted.Add(action); }
+        /// <summary>Runs the action on the next frame, or once the delay (real time) has passed, as a service's answer arrives.</summary>
+        public static void Post(Action action, float delay = 0f) { posted.Add((action, Time.unscaledTime + delay)); }
 
         /// <summary>The first GameObject of that name, active ones first.</summary>
         public static GameObject Find(string name)

@@ -157,7 +157,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool marked = f.IsPublic ? !f.IsNotSerialized : f.IsDefined(typeof(SerializeField), false);
+                    bool marked = f.IsPublic ? !f.IsDefined(typeof(NonSerializedAttribute), false) : f.IsDefined(typeof(SerializeField), false);
                     if (marked && !f.IsInitOnly && IsSerializable(f.FieldType))
                         fields.Add(f);
                 }

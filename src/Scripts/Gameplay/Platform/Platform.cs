@@ -170,6 +170,7 @@ public class Platform : DraraLixObject
 	{
 		PlatformSpawner.Instance.Platforms.Add(this);
 		IsDead = false;
+		IsJumpable = false;
 
 		render.material.color = SkinManager.Instance.GetCurrentTextureSkin().WorldSkin.Platform;
 		myIndex = PlatformSpawner.Instance.Platforms.Count - 1;
