@@ -294,6 +294,8 @@ namespace SlippyTests
             game.WaitForDeath();
             int best = ScoreManager.Instance.CurrentScore;
             Assert.True(best > 0);
+            game.Run("wait 2.5", "tap", "wait 0.5", "click AchievementsButton");
+            Assert.True(game.Logged("YOUR_ACHIEVEMENT_ID_FIRST_JUMP: completed"));
 
             PlayerPrefs.DeleteAll();
             game.Start();
