@@ -4,7 +4,6 @@
 // pause, resume, screen, quit.
 using System;
 using System.Globalization;
-using System.IO;
 using System.Text;
 using DraraLix.Core;
 using GooglePlayGames;
@@ -48,7 +47,6 @@ namespace Example
         public static void Start(string prefsPath, int seed, SystemLanguage language)
         {
             Host.NewScene(prefsPath, seed, language);
-            Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
             PlayGamesPlatform.Configure(prefsPath == null ? null : prefsPath + ".games", SlippyScene.Achievements);
             foreach ((string id, decimal price) in SlippyScene.CurrencyPacks)
                 StandInStore.AddProduct(id, price, "USD");

@@ -192,13 +192,14 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Enabled, interactable and on the screen (the canvas spans Screen.width by Screen.height around the origin).</summary>
+        /// <summary>On the screen: the canvas spans Screen.width by Screen.height around the origin.</summary>
         public static bool OnScreen(Component c)
         {
             Vector3 p = c.transform.position;
             return Mathf.Abs(p.x) <= Screen.width / 2f && Mathf.Abs(p.y) <= Screen.height / 2f;
         }
 
+        /// <summary>Enabled, interactable and on the screen.</summary>
         private static bool Clickable(Button b)
         {
             return b.enabled && b.IsInteractable() && OnScreen(b);
