@@ -52,7 +52,7 @@ namespace UnityEngine
         public static void NewScene(string prefsPath, int seed, SystemLanguage language)
         {
             foreach (GameObject root in roots.ToArray())
-                root.destroyed = true;
+                root.MarkDestroyed();
             roots.Clear();
             behaviours.Clear();
             colliders.Clear();

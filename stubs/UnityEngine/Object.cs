@@ -151,7 +151,7 @@ namespace UnityEngine
             MarkDestroyed();
         }
 
-        private void MarkDestroyed()
+        internal void MarkDestroyed()
         {
             foreach (Component c in components.ToArray())
             {
