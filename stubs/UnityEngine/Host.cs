@@ -181,14 +181,7 @@ namespace UnityEngine
                 button = buttons.Find(b => Array.Exists(b.GetComponentsInChildren<Text>(), t => t.text == name) && Clickable(b));
             if (button == null)
                 return false;
-            try
-            {
-                button.onClick.Invoke();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
+            Guard(button.onClick.Invoke);
             return true;
         }
 
@@ -213,14 +206,7 @@ namespace UnityEngine
                 ScrollRect scroll = go.GetComponent<ScrollRect>();
                 if (scroll != null && go.activeInHierarchy && scroll.enabled)
                 {
-                    try
-                    {
-                        scroll.Drag(new Vector2(dx, 0f));
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
-                    }
+                    Guard(() => scroll.Drag(new Vector2(dx, 0f)));
                     return true;
                 }
             }
