@@ -7,7 +7,7 @@ namespace GooglePlayGames.BasicApi
     public enum LeaderboardStart { PlayerCentered }
     public enum LeaderboardCollection { Public }
     public enum LeaderboardTimeSpan { AllTime }
-    public enum UIStatus { Valid }
+    public enum UIStatus { }
 
     public class LeaderboardScoreData
     {

@@ -45,11 +45,6 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target) { }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Serializer.Clone(original, null, false, null, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return Serializer.Clone(original, null, false, position, rotation);
@@ -68,8 +63,6 @@ namespace UnityEngine
         private string objectTag = "Untagged";
 
         public int layer;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
 
@@ -185,16 +178,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c))
-                    return c;
-            }
-            return null;
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             T[] found = GetComponentsInChildren<T>(includeInactive);
@@ -232,13 +215,9 @@ namespace UnityEngine
 
         public override string name { get { return owner.name; } set { owner.name = value; } }
 
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
-
         public bool CompareTag(string tag) { return owner.CompareTag(tag); }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
 
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 

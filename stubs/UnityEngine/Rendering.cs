@@ -95,8 +95,6 @@ namespace UnityEngine
 
         public int maxParticles { get { return m_MaxParticles; } set { m_MaxParticles = value; } }
 
-        public int particleCount { get { return alive.Length; } }
-
         public int GetParticles(Particle[] particles)
         {
             int count = Math.Min(alive.Length, particles.Length);
@@ -147,8 +145,6 @@ namespace UnityEngine
         private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
     }
 
     public static class Gizmos
@@ -182,8 +178,6 @@ namespace UnityEngine
         public AnimationCurve() { m_Keys = new Keyframe[0]; }
 
         public AnimationCurve(params Keyframe[] keys) { m_Keys = keys; }
-
-        public Keyframe[] keys { get { return m_Keys; } }
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {

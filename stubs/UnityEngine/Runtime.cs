@@ -43,7 +43,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         C = 99
     }
@@ -92,7 +91,6 @@ namespace UnityEngine
     {
         OSXPlayer = 1,
         IPhonePlayer = 8,
-        Android = 11,
         LinuxPlayer = 13
     }
 
@@ -122,8 +120,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-
-        public static void LogWarning(object message) { Write("Warning: " + message); }
 
         public static void LogError(object message) { Write("Error: " + message); }
 
@@ -218,6 +214,5 @@ namespace UnityEngine
 
         public string text { get; } = "";
         public string error { get; }
-        public bool isDone { get { return true; } }
     }
 }

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable }
+    public enum ProductType { Consumable }
     public enum PurchaseFailureReason { PaymentDeclined, ProductUnavailable }
     public enum PurchaseProcessingResult { Complete, Pending }
     public enum InitializationFailureReason { NoProductsAvailable }

@@ -37,13 +37,11 @@ namespace UnityEngine.SocialPlatforms
     {
         string id { get; }
         bool completed { get; }
-        double percentCompleted { get; }
     }
 
     public interface IScore
     {
         long value { get; }
-        string leaderboardID { get; }
     }
 
     // Used by the game only as a field type.

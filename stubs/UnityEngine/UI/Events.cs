@@ -25,8 +25,6 @@ namespace UnityEngine.Events
     {
         [SerializeField] internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 
-        public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
-
         protected void InvokePersistent(object[] args)
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
@@ -73,8 +71,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke()
         {
@@ -105,10 +101,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         private readonly List<UnityAction<T0, T1>> listeners = new List<UnityAction<T0, T1>>();
-
-        public void AddListener(UnityAction<T0, T1> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke(T0 arg0, T1 arg1)
         {
