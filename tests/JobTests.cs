@@ -162,8 +162,10 @@ namespace SlippyTests
         [Fact]
         public void LootBox_TheClawWinsAnUnownedSkin_FreeTheFirstTimeThenForTheBoxPrice()
         {
-            using Game game = new Game(prefs: new (string, object)[] { ("OMGTRNH", 250) });
-            game.Run("click SkinsButton", "wait 0.5", "scroll SkinScroll 1", "click BuyButton", "wait 6");
+            using Game game = new Game(prefs: new (string, object)[] { ("OMGTRNH", 450) });
+            game.Run("click SkinsButton", "wait 0.5", "scroll SkinScroll 1", "click BuyButton", "wait 0.5", "click RewardBackButton", "wait 6");
+            Assert.Equal(GameState.Skin, game.State);
+            game.Run("scroll SkinScroll 1", "click BuyButton", "wait 6");
 
             Assert.Equal(GameState.Reward, game.State);
             int won = SkinManager.Instance.CurrentTextureSkinIndex;
@@ -196,6 +198,7 @@ namespace SlippyTests
             BaseObstacle wall = PlatformSpawner.Instance.Obstacles[0];
             Assert.Equal(skin.WorldSkin.Obstacle, wall.transform.GetChild(0).GetComponent<MeshRenderer>().material.color);
             Assert.Equal(skin.WorldSkin.Shadow, wall.GetComponentInChildren<ObstacleShadow>().GetComponent<MeshRenderer>().material.color);
+            Assert.Equal(skin.WorldSkin.Shadow, PlatformSpawner.Instance.Platforms.Last().GetComponentInChildren<PlatformShadow>().GetComponent<MeshRenderer>().material.color);
             Assert.Equal(skin.TextureAtlasOffset, game.Slippy.GetComponentInChildren<MeshRenderer>().material.mainTextureOffset);
             game.WaitForDeath();
             Assert.Equal(skin.WorldSkin.DeathParticle, Host.Find("DeathParticle(Clone)").GetComponent<ParticleSystemRenderer>().material.color);
@@ -211,6 +214,7 @@ namespace SlippyTests
             game.Run("click MissionBackButton", "wait 0.5");
 
             game.Play();
+            Assert.Contains("MissionProgress: 24", game.Screen);
             Assert.True(game.Hop());
             game.Run("wait 0.3");
             Assert.Contains("MissionProgress: 25", game.Screen);
@@ -286,6 +290,7 @@ namespace SlippyTests
             game.Run("wait 1");
             Assert.False(Host.Find("LoadingPanel").activeSelf);
             Assert.True(Social.localUser.authenticated);
+            Assert.Equal(0, Host.ExceptionCount);
 
             game.Play();
             game.Hop();

@@ -63,7 +63,7 @@ namespace DraraLix.Social
 
         private void PlayerHighscoreRetrieved(LeaderboardScoreData data)
         {
-            if (OnPlayerHighscoreRetrieved != null)
+            if (OnPlayerHighscoreRetrieved != null && data.PlayerScore != null)
                 OnPlayerHighscoreRetrieved(data.PlayerScore.value);
         }
         private void OnLeaderboardCallback(UIStatus status)

@@ -17,6 +17,8 @@ namespace DraraLix.Core
         void Awake()
         {
             EventContainer.Instance.OnLocalizationDataLoaded += LocalizationDataLoaded;
+            if (LocalizationController.Instance != null && LocalizationController.Instance.DataLoaded)
+                LocalizationDataLoaded(true);
         }
 
         private void LocalizationDataLoaded(bool success)

@@ -29,6 +29,8 @@ namespace DraraLix.Core
 
         public int CurrentLanguageIndex { get => currentLanguageIndex; private set => currentLanguageIndex = value; }
 
+        public bool DataLoaded { get => dataLoaded; }
+
         #endregion
         private void Awake()
         {

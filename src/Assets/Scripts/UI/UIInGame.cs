@@ -31,7 +31,7 @@ public class UIInGame : UIPanel {
     }
 
     private void ForwardTransitionDone() {
-        if(!DailyMissionController.Instance.IsDailyMissionCompleted() && EventContainer.Instance.TutorialComplete) {
+        if(!DailyMissionController.Instance.IsDailyMissionCompleted() && (EventContainer.Instance.TutorialComplete || !EventContainer.Instance.FirstTimePlaying)) {
             progressionMenu.Show(DailyMissionController.Instance.GetCurrentProgress(), DailyMissionController.Instance.GetMissionCompletionAmount());
         }
 

@@ -59,6 +59,7 @@ public class PlatformShadow : MonoBehaviour
 	public void OnEnable()
 	{
 		skinShadowColor = SkinManager.Instance.GetCurrentTextureSkin().WorldSkin.Shadow;
+		render.material.color = skinShadowColor;
 	}
 
 	#endregion

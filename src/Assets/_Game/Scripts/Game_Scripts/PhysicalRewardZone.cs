@@ -76,7 +76,8 @@ public class PhysicalRewardZone : MonoBehaviour
     public void Hide()
     {
         SkinManager.Instance.OnNewTextureSkinEarned -= OnNewSkinEarned;
-        slippyReward.gameObject.SetActive(false);
+        if (slippyReward != null)
+            slippyReward.gameObject.SetActive(false);
         CameraFollower.Instance.SetCameraToPos(prevCamPos, true);
     }
 

@@ -180,7 +180,8 @@ public class Slippy : MonoBehaviour
         CanMove = false;
 
         yield return new WaitForSeconds(delay);
-        UIController.Instance.ShowPanel(GameState.Tutorial);
+        if (!isDead)
+            UIController.Instance.ShowPanel(GameState.Tutorial);
     }
 
     public void Update()
