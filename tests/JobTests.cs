@@ -325,6 +325,18 @@ namespace SlippyTests
 
             game.Run("click ShopButton", "wait 0.5", "click FreeCubesButton");
             Assert.Equal(10, SlippyWallet.Instance.EarnedCubes);
+
+            game.Run("click CurrencyBackButton", "wait 0.5");
+            for (int round = 0; round < 4; round++)
+            {
+                game.Play();
+                game.Hop();
+                game.WaitForDeath();
+                game.Run("wait 2.5", "tap", "wait 0.5");
+            }
+            game.Run("click VideoRewardButton");
+            Assert.Equal(GameState.CurrencyShop, game.State);
+            Assert.Equal(20, SlippyWallet.Instance.EarnedCubes);
         }
 
         [Fact]
