@@ -82,6 +82,13 @@ namespace SlippyTests
             game.WaitForDeath();
 
             Assert.Equal(GameState.GameOver, game.State);
+            ParticleSystem particles = Host.Find("DeathParticle(Clone)").GetComponent<ParticleSystem>();
+            Transform at = particles.transform;
+            particles.SetParticles(new[] { new ParticleSystem.Particle { position = at.InverseTransformPoint(new Vector3(at.position.x, -3f, at.position.z)), velocity = Vector3.up } }, 1);
+            Host.Step();
+            ParticleSystem.Particle[] alive = new ParticleSystem.Particle[particles.maxParticles];
+            Assert.Equal(1, particles.GetParticles(alive));
+            Assert.Equal(-0.9f, at.TransformPoint(alive[0].position).y, 3);
             game.Run("wait 1.5");
             Assert.Contains("GameOverScore: " + score, game.Screen);
             Assert.Contains("GameOverBest: " + score, game.Screen);
@@ -90,6 +97,8 @@ namespace SlippyTests
             game.Run("wait 1", "tap", "wait 0.5");
             Assert.Equal(GameState.MainMenu, game.State);
             Assert.Contains("BestScore: " + score, game.Screen);
+            ObjectManager pool = ObjectManager.Instance;
+            Assert.Equal(pool.ActiveObjects.Count + pool.InactiveObjects.Count, pool.ActiveObjects.Union(pool.InactiveObjects).Count());
         }
 
         [Fact]
@@ -141,6 +150,8 @@ namespace SlippyTests
         public void SkinShop_BrowseBuyApplyAndBackRestoresTheAppliedSkin()
         {
             using Game game = new Game(prefs: new (string, object)[] { ("OMGTRNH", 600) });
+            game.Run("click SkinsButton", "wait 0.1", "key Escape", "wait 0.5");
+            Assert.Contains("TapToPlay: Tap to play", game.Screen);
             game.Run("click SkinsButton", "wait 0.5", "scroll SkinScroll -1");
 
             Assert.Contains("SkinName: Lava", game.Screen);

@@ -101,6 +101,35 @@ namespace SlippyTests
         }
 
         [Fact]
+        public void ObjectManager_ATimedDestroyOrDeactivatePoolsAnObjectOnce_AFullPoolDestroysItsOldest()
+        {
+            using Game game = new Game();
+            ObjectManager pool = ObjectManager.Instance;
+            GameObject prefab = new GameObject("Pooled");
+            GameObject reused = pool.Instantiate(prefab, Vector3.zero, Quaternion.identity, false, "Reused");
+            for (int round = 0; round < 2; round++)
+            {
+                Assert.True(pool.Destroy(reused, 0.1f));
+                game.Run("wait 0.2");
+                Assert.False(reused.activeSelf);
+                Assert.Contains(reused, pool.InactiveObjects);
+                Assert.Same(reused, pool.Instantiate(prefab, Vector3.zero, Quaternion.identity, false, "Reused"));
+            }
+            pool.Deactivate(reused);
+            pool.Deactivate(reused);
+            Assert.DoesNotContain(reused, pool.ActiveObjects);
+            Assert.Single(pool.InactiveObjects, reused);
+
+            while (pool.InactiveObjects.Count < 128)
+                pool.Deactivate(pool.Instantiate(prefab, Vector3.zero, Quaternion.identity, false, "Filler" + pool.InactiveObjects.Count));
+            GameObject oldest = pool.InactiveObjects[0];
+            pool.Destroy(pool.Instantiate(prefab, Vector3.zero, Quaternion.identity, false, "Last"));
+            Host.Step();
+            Assert.True(oldest == null);
+            Assert.Equal(128, pool.InactiveObjects.Count);
+        }
+
+        [Fact]
         public void ScoreManager_TheComboIsCappedAtTenAndResetsToOne()
         {
             using Game game = new Game();

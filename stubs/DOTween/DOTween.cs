@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening): the DOTween static entry points and the chained settings
-// (SetEase, SetLoops, SetDelay, SetUpdate, OnStart, OnComplete, Play), which return their tween.
+// (SetEase, SetLoops, SetDelay, SetUpdate, SetTarget, OnStart, OnComplete, Play), which return their tween.
 using UnityEngine;
 
 namespace DG.Tweening
@@ -48,6 +48,10 @@ namespace DG.Tweening
         /// <summary>true: advances by Time.unscaledDeltaTime (ignores Time.timeScale).</summary>
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
         { t.independent = isIndependentUpdate; return t; }
+
+        /// <summary>The object that DOTween.Kill and DOKill find the tween by.</summary>
+        public static T SetTarget<T>(this T t, object target) where T : Tween
+        { t.target = target; return t; }
 
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween
         { t.onStart = action; return t; }

@@ -114,6 +114,7 @@ namespace DraraLix.Core
         IEnumerator DestroyLater(GameObject objectInstance, float delay)
         {
             yield return new WaitForSeconds(delay);
+            Destroyers.Remove(objectInstance);
 
             if (objectInstance == null)
             {
@@ -123,7 +124,7 @@ namespace DraraLix.Core
             {
                 if (InactiveObjects.Count >= MaxInactiveObjects)
                 {
-                    Destroy(InactiveObjects[0]);
+                    Object.Destroy(InactiveObjects[0]);
                     InactiveObjects.RemoveAt(0);
                 }
                 if (objectInstance.GetComponent<Rigidbody>() && !objectInstance.GetComponent<Rigidbody>().isKinematic)
@@ -140,7 +141,7 @@ namespace DraraLix.Core
 
         public void Deactivate(GameObject objectInstance) {
             if (InactiveObjects.Count >= MaxInactiveObjects) {
-                Destroy(InactiveObjects[0]);
+                Object.Destroy(InactiveObjects[0]);
                 InactiveObjects.RemoveAt(0);
             }
             if (objectInstance.GetComponent<Rigidbody>() && !objectInstance.GetComponent<Rigidbody>().isKinematic) {
@@ -148,14 +149,16 @@ namespace DraraLix.Core
                 objectInstance.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
                 objectInstance.GetComponent<Rigidbody>().isKinematic = true;
             }
-            InactiveObjects.Add(objectInstance);
+            ActiveObjects.Remove(objectInstance);
+            if (!InactiveObjects.Contains(objectInstance))
+                InactiveObjects.Add(objectInstance);
             objectInstance.SetActive(false);
         }
         
         /// Destroys gameobject now.
         public void DestroyNow(GameObject objectInstance) {
             if (InactiveObjects.Count >= MaxInactiveObjects) {
-                Destroy(InactiveObjects[0]);
+                Object.Destroy(InactiveObjects[0]);
                 InactiveObjects.RemoveAt(0);
             }
             if (objectInstance.GetComponent<Rigidbody>() && !objectInstance.GetComponent<Rigidbody>().isKinematic) {
@@ -163,7 +166,9 @@ namespace DraraLix.Core
                 objectInstance.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
                 objectInstance.GetComponent<Rigidbody>().isKinematic = true;
             }
-            InactiveObjects.Add(objectInstance);
+            ActiveObjects.Remove(objectInstance);
+            if (!InactiveObjects.Contains(objectInstance))
+                InactiveObjects.Add(objectInstance);
             objectInstance.SetActive(false);
         }
 
@@ -173,7 +178,7 @@ namespace DraraLix.Core
                 if (ActiveObjects[i].name == gameObjectName) {
                     GameObject gameObjectInstance = ActiveObjects[i];
                     if (InactiveObjects.Count >= MaxInactiveObjects) {
-                        Destroy(InactiveObjects[0]);
+                        Object.Destroy(InactiveObjects[0]);
                         InactiveObjects.RemoveAt(0);
                     }
                     if (gameObjectInstance.GetComponent<Rigidbody>() && !gameObjectInstance.GetComponent<Rigidbody>().isKinematic) {
@@ -196,7 +201,7 @@ namespace DraraLix.Core
                 if (ActiveObjects[i] == gameObjectName) {
                     GameObject gameObjectInstance = ActiveObjects[i];
                     if (InactiveObjects.Count >= MaxInactiveObjects) {
-                        Destroy(InactiveObjects[0]);
+                        Object.Destroy(InactiveObjects[0]);
                         InactiveObjects.RemoveAt(0);
                     }
                     if (gameObjectInstance.GetComponent<Rigidbody>() && !gameObjectInstance.GetComponent<Rigidbody>().isKinematic) {

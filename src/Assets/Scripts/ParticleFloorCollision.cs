@@ -19,21 +19,20 @@ public class ParticleFloorCollision : MonoBehaviour
 
     public void OnDisable()
     {
-        system.GetParticles(particles);
+        int count = system.GetParticles(particles);
         system.Clear(true);
-        system.SetParticles(particles, maxParticleAmount);
+        system.SetParticles(particles, count);
     }
 
     // Update is called once per frame
     public void Update()
     {
-        system.GetParticles(particles);
-
-        int length = particles.Length;
+        int length = system.GetParticles(particles);
         
         for (int i = 0; i < length; ++i)
         {
-            if (transform.TransformPoint(particles[i].position).y < floorHeight)
+            Vector3 worldPosition = transform.TransformPoint(particles[i].position);
+            if (worldPosition.y < floorHeight)
             {
                 if (particles[i].velocity.y < 0)
                 {
@@ -41,11 +40,11 @@ public class ParticleFloorCollision : MonoBehaviour
                 }
                 else
                 {
-                    particles[i].position = new Vector3(particles[i].position.x, floorHeight, particles[i].position.z);
+                    particles[i].position = transform.InverseTransformPoint(new Vector3(worldPosition.x, floorHeight, worldPosition.z));
                 }
             }
         }
 
-        system.SetParticles(particles, maxParticleAmount);
+        system.SetParticles(particles, length);
     }
 }

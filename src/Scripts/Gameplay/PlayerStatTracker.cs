@@ -67,7 +67,7 @@ public class PlayerStatTracker : MonoBehaviour
 		if(stopWatch != null)
 		{
 			stopWatch.Stop();
-			LeaderboardManager.Instance.PostScore(stopWatch.Elapsed.Seconds, "YOUR_SURVIVED_TIME_LEADERBOARD_ID");
+			LeaderboardManager.Instance.PostScore((long)stopWatch.Elapsed.TotalSeconds, "YOUR_SURVIVED_TIME_LEADERBOARD_ID");
 			stopWatch = null;
 		}
 	}

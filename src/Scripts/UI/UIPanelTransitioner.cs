@@ -47,6 +47,9 @@ public class UIPanelTransitioner : MonoBehaviour {
 
 	public void ActivateTransition(bool forward)
 	{
+		// A running show is completed, a running hide is dropped (its end would hide the panel again)
+		panel.RectT.DOKill(!forward);
+
 		//Forward
 		if (forward)
 		{
@@ -88,12 +91,12 @@ public class UIPanelTransitioner : MonoBehaviour {
 			if (AlphaDuration != 0)
 			{
 				OnAlphaValueChanged(AlphaFrom);
-				DOTween.To(OnAlphaValueChanged, panel.UiGroup.alpha, AlphaTo, AlphaDuration)
+				DOTween.To(OnAlphaValueChanged, panel.UiGroup.alpha, AlphaTo, AlphaDuration).SetTarget(panel.RectT)
 				.OnComplete(OnTransitionForwardComplete);
 			}
 			else
 			{
-				OnAlphaValueChanged(AlphaFrom);
+				OnAlphaValueChanged(AlphaTo);
 			}
 		}
 	}
@@ -122,7 +125,7 @@ public class UIPanelTransitioner : MonoBehaviour {
 			if (AlphaDuration != 0)
 			{
 				OnAlphaValueChanged(AlphaTo);
-				DOTween.To(OnAlphaValueChanged, panel.UiGroup.alpha, AlphaFrom, AlphaDuration)
+				DOTween.To(OnAlphaValueChanged, panel.UiGroup.alpha, AlphaFrom, AlphaDuration).SetTarget(panel.RectT)
 				.OnComplete(OnTransitionBackwardComplete);
 			}
 			else

@@ -88,12 +88,12 @@ public class UITweenerComponent : MonoBehaviour
 			if (AlphaDuration != 0)
 			{
 				OnAlphaValueChanged(AlphaFrom);
-				DOTween.To(OnAlphaValueChanged, uiGroup.alpha, AlphaTo, AlphaDuration)
+				DOTween.To(OnAlphaValueChanged, uiGroup.alpha, AlphaTo, AlphaDuration).SetTarget(target)
 					.OnComplete(OnTransitionForwardComplete);
 			}
 			else
 			{
-				OnAlphaValueChanged(AlphaFrom);
+				OnAlphaValueChanged(AlphaTo);
 			}
 		}
 	}
@@ -123,7 +123,7 @@ public class UITweenerComponent : MonoBehaviour
 			if (AlphaDuration != 0)
 			{
 				OnAlphaValueChanged(AlphaTo);
-				DOTween.To(OnAlphaValueChanged, uiGroup.alpha, AlphaFrom, AlphaDuration)
+				DOTween.To(OnAlphaValueChanged, uiGroup.alpha, AlphaFrom, AlphaDuration).SetTarget(target)
 					.OnComplete(OnTransitionBackwardComplete);
 			}
 			else

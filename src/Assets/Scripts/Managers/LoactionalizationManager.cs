@@ -45,6 +45,7 @@ namespace DraraLix.Core
             if (firstStartup)
             {
                 ChangeLocalization(ObtainSystemLanguage());
+                PlayerPrefs.SetInt("GFDBTNG", CurrentLanguageIndex);
 
                 // Reset the PlayerPrefs to not first time playing.
                 PlayerPrefs.SetInt("BTRNIYHBTR", 0);

@@ -76,6 +76,7 @@ public class RewardScreen : MonoBehaviour
     public void Show()
     {
         Debug.Log("Showing reward");
+        SkinManager.Instance.OnNewTextureSkinEarned += OnNewTextureSkinEarned;
         vignetteController.gameObject.SetActive(true);
 
         currentSkin = SkinManager.Instance.CurrentTextureSkinIndex;
@@ -91,6 +92,11 @@ public class RewardScreen : MonoBehaviour
         {
             OnHide();
         }
+
+        SkinManager.Instance.OnNewTextureSkinEarned -= OnNewTextureSkinEarned;
+        StopAllCoroutines();
+        box.transform.DOKill();
+        claw.transform.DOKill();
 
         top.transform.parent.gameObject.SetActive(false);
 
@@ -141,6 +147,11 @@ public class RewardScreen : MonoBehaviour
         SkinManager.Instance.GetRandomTextureSkin();
 
         SlippyWallet.Instance.SubtractCubes(SpendType.Skin, SkinManager.Instance.SkinPrice);
+    }
+
+    private void OnNewTextureSkinEarned(TextureSkin skin)
+    {
+        OnNewSkinEarned(SkinType.Player, skin.ListId);
     }
 
     private void OnNewSkinEarned(SkinType type, int index)
