@@ -78,7 +78,7 @@ namespace SlippyTests
             for (int frame = 0; frame < 600 && !Slippy.IsDead; frame++)
             {
                 var platforms = PlatformSpawner.Instance.Platforms;
-                ObstacleWallOfDeath wall = platforms[from].MyOsbtacle;
+                ObstacleWallOfDeath wall = platforms[from].MyObstacle;
                 float y = wall == null || !wall.gameObject.activeInHierarchy ? 0f : wall.transform.GetChild(0).position.y;
                 bool wallReady = wall == null || !wall.gameObject.activeInHierarchy || (y > 5f && (intoWall ? y < previous : y > previous));
                 previous = y;

@@ -65,7 +65,7 @@ namespace SlippyTests
             Assert.False(wall.GetComponent<MeshRenderer>().enabled);
             Assert.Contains("Combo: 2x", game.Screen);
 
-            while (Difficultymanager.Instance.CurrentDiffculty == 100f)
+            while (DifficultyManager.Instance.CurrentDifficulty == 100f)
                 Assert.True(game.Hop());
             game.Run("wait 2.2");
             Assert.Equal(1, ScoreManager.Instance.CurrentCombo);

@@ -92,7 +92,7 @@ namespace SlippyTests
         {
             using Game game = new Game();
             game.Play();
-            while (PlatformSpawner.Instance.Platforms[game.Slippy.CurrentPlatformIndex].MyOsbtacle == null)
+            while (PlatformSpawner.Instance.Platforms[game.Slippy.CurrentPlatformIndex].MyObstacle == null)
                 Assert.True(game.Hop());
 
             Assert.False(game.Hop(intoWall: true));

@@ -121,7 +121,7 @@ public class AchievementManager : MonoBehaviour {
         UnityEngine.Social.ReportProgress(achievementId, 0.0f, OnAchievementReported);
     }
 
-    public void UnlockAchievmentSteps(string achievementId, int steps)
+    public void UnlockAchievementSteps(string achievementId, int steps)
 	{
 		if (!UnityEngine.Social.localUser.authenticated)
 			return;

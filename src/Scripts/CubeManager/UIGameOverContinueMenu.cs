@@ -15,7 +15,7 @@ public class UIGameOverContinueMenu : MonoBehaviour
 	private float continueAdInitX;
 	private float continueGCubeInitX;
 
-	public static bool justSeendRewardAd = false;
+	public static bool justSeenRewardAd = false;
     
     private void Awake()
 	{
@@ -31,7 +31,7 @@ public class UIGameOverContinueMenu : MonoBehaviour
 
 	public void Show()
 	{
-		justSeendRewardAd = false;
+		justSeenRewardAd = false;
 		continueAdRect.DOLocalMoveX(0, moveInDuration).SetEase(moveInEase);
 		if (SlippyWallet.Instance.GetTotalCubes() >= gCubeRetryCost)
 		{
@@ -78,7 +78,7 @@ public class UIGameOverContinueMenu : MonoBehaviour
 		{
 			rewarded = true;
 			UIOverlayButton.Instance.AllowedToTap = true;
-			justSeendRewardAd = true;
+			justSeenRewardAd = true;
 		}
 	}
 

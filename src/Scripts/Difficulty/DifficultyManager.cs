@@ -2,7 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using System;
 
-public class Difficultymanager : MonoBehaviour {
+public class DifficultyManager : MonoBehaviour {
 
 	#region Fields 
 	[SerializeField]
@@ -14,16 +14,16 @@ public class Difficultymanager : MonoBehaviour {
 
 	#region Properties
 	/**Static reference to this script, so we can access from anywhere**/
-	private static Difficultymanager instance;
+	private static DifficultyManager instance;
 	/**static referehnce to the difficulty at different stages, such as obstacle spawning**/
-	public static Difficultymanager Instance{
+	public static DifficultyManager Instance{
 
 		get{
 			return instance;
 		}
 	}
 
-	public float CurrentDiffculty { get; private set;}
+	public float CurrentDifficulty { get; private set;}
 	#endregion
 
 	private int currentIndex;
@@ -37,7 +37,7 @@ public class Difficultymanager : MonoBehaviour {
 		instance = this;
 
 		//Inital difficulty 		
-		CurrentDiffculty = diffuclties[currentIndex];
+		CurrentDifficulty = diffuclties[currentIndex];
 
 		RestartManager.Instance.OnRestart += RestartMe;
 	}
@@ -46,7 +46,7 @@ public class Difficultymanager : MonoBehaviour {
 	private void RestartMe()
 	{
 		currentIndex = 0;
-		CurrentDiffculty = diffuclties[currentIndex];
+		CurrentDifficulty = diffuclties[currentIndex];
 	}
 
 	/**
@@ -62,12 +62,12 @@ public class Difficultymanager : MonoBehaviour {
         if (OnDifficultyIncreased != null)
             OnDifficultyIncreased(currentIndex);
 
-		DOTween.To(UpdateDifficulty, CurrentDiffculty, diffuclties[currentIndex], 1.0f).SetEase(diffEase);
+		DOTween.To(UpdateDifficulty, CurrentDifficulty, diffuclties[currentIndex], 1.0f).SetEase(diffEase);
 	}
 
     private void UpdateDifficulty(float newDifficulty)
     {
-        CurrentDiffculty = newDifficulty;
+        CurrentDifficulty = newDifficulty;
     }
 
 }

@@ -35,7 +35,7 @@ public abstract class BaseObstacle : DraraLixObject {
 	protected abstract void Triggered(Collider other);
     public abstract void Initialize();
     public abstract void Sink(bool visually);
-    public void DestroyImmidiately()
+    public void DestroyImmediately()
 	{
 		if(gameObject.activeInHierarchy)
 			ObjectManager.Instance.Destroy(gameObject);

@@ -61,7 +61,7 @@ public class Currency : BaseObstacle {
 				StartCoroutine(DelayedDestroy(1));
 		}else
 		{
-			DestroyImmidiately();
+			DestroyImmediately();
 		}
 
 	}

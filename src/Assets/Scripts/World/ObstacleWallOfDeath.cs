@@ -72,7 +72,7 @@ public class ObstacleWallOfDeath : BaseObstacle
             ScoreManager.Instance.AddToCombo();
         }else
         {
-            DestroyImmidiately();
+            DestroyImmediately();
         }
         
     }

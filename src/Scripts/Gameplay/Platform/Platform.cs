@@ -71,10 +71,10 @@ public class Platform : DraraLixObject
 		private set { isJumpable = value; }
 	}
 
-	public ObstacleWallOfDeath MyOsbtacle
+	public ObstacleWallOfDeath MyObstacle
 	{
-		get { return myOsbtacle; }
-		private set { myOsbtacle = value; }
+		get { return myObstacle; }
+		private set { myObstacle = value; }
 	}
 
 	[SerializeField]
@@ -123,7 +123,7 @@ public class Platform : DraraLixObject
 
 	private bool spawnCurrency;
 
-	private ObstacleWallOfDeath myOsbtacle;
+	private ObstacleWallOfDeath myObstacle;
 
 	private PlatformBase platformBaseObj;
 
@@ -190,7 +190,7 @@ public class Platform : DraraLixObject
 		DOTween.Kill(this.transform);
 		tColor = 0f;
 
-		MyOsbtacle = null;
+		MyObstacle = null;
 
 		transform.parent = null;
 		transform.localScale = Vector3.one;
@@ -220,7 +220,7 @@ public class Platform : DraraLixObject
 			StartCoroutine(SinkRoutine(aliveTime));
 	}
 
-	public void SinkImmidiatly()
+	public void SinkImmediately()
 	{
 		if(gameObject.activeInHierarchy)
 			StartCoroutine(SinkRoutine(0f));
@@ -228,13 +228,13 @@ public class Platform : DraraLixObject
 
 	public void SinkObstacle(bool visually)
 	{
-		if(MyOsbtacle != null)
+		if(MyObstacle != null)
 		{
-			MyOsbtacle.Sink(visually);
+			MyObstacle.Sink(visually);
 		}
 	}
 
-	public void DestroyImmidiately()
+	public void DestroyImmediately()
 	{
 		DestroyNow(0f);
 	}
@@ -286,14 +286,14 @@ public class Platform : DraraLixObject
 	private System.Collections.IEnumerator SinkRoutine(float delay)
 	{
 		if(delay > 0f)
-			yield return new WaitForSeconds(aliveTime / (Difficultymanager.Instance.CurrentDiffculty / 100f));
+			yield return new WaitForSeconds(aliveTime / (DifficultyManager.Instance.CurrentDifficulty / 100f));
 		else
 			yield return null;
 
 		switch(tweenTarget)
 		{
 			case TweenTarget.Position:
-				transform.DOMoveY(-2.5f, SinkTime / (Difficultymanager.Instance.CurrentDiffculty / 100f))
+				transform.DOMoveY(-2.5f, SinkTime / (DifficultyManager.Instance.CurrentDifficulty / 100f))
 								 .SetEase(sinkEasing)
 								 .OnComplete(OnSinkTweenComplete);
 				break;
@@ -337,13 +337,13 @@ public class Platform : DraraLixObject
 		{
 			PlatformSpawner.Instance.ObstacleCount++;
 			var obj = ObjectManager.Instance.Instantiate(ObstacleContainer.Instance.GetSpecificObstacle(0).gameObject, transform.position + (transform.forward * (PlatformSpawner.Instance.DistanceBetweenEach * 0.5f)), transform.rotation, false, "Obstacle");
-			MyOsbtacle = obj.GetComponent<ObstacleWallOfDeath>();
-			PlatformSpawner.Instance.Obstacles.Add(MyOsbtacle);
-			MyOsbtacle.transform.parent = null;
+			MyObstacle = obj.GetComponent<ObstacleWallOfDeath>();
+			PlatformSpawner.Instance.Obstacles.Add(MyObstacle);
+			MyObstacle.transform.parent = null;
 
 			multiplier = Mathf.Min(Mathf.Max(Mathf.Pow((float)ScoreManager.Instance.GetScore(), 0.11f), 1), 2);
 
-			MyOsbtacle.Setup(0.6f / (Difficultymanager.Instance.CurrentDiffculty / 100f));
+			MyObstacle.Setup(0.6f / (DifficultyManager.Instance.CurrentDifficulty / 100f));
 
 			PlatformSpawner.Instance.GenerateRandomObstacleIndex();
 		}

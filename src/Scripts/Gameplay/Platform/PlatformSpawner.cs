@@ -261,7 +261,7 @@ public class PlatformSpawner : MonoBehaviour
 		currentSpawn++;
 		if(currentSpawn >= SpawnCount)
 		{
-			Difficultymanager.Instance.IncreaseDifficulty();
+			DifficultyManager.Instance.IncreaseDifficulty();
 			currentSpawn = 0;
 		}
 
@@ -290,7 +290,7 @@ public class PlatformSpawner : MonoBehaviour
 
 		for(int i = 0; i < Platforms.Count; i++)
 		{
-			Platforms[i].SinkImmidiatly();
+			Platforms[i].SinkImmediately();
 			Platforms[i].SinkObstacle(visually);
 			Platforms[i].TurnOffLights();
 
@@ -348,13 +348,13 @@ public class PlatformSpawner : MonoBehaviour
 		for(int i = Platforms.Count - 1; i > 0; i--)
 		{
 			if(platforms[i].gameObject.activeInHierarchy && !platforms[i].IsDead)
-				platforms[i].DestroyImmidiately();
+				platforms[i].DestroyImmediately();
 		}
 
 		for(int i = Obstacles.Count - 1; i >= 0; i--)
 		{
 			if(Obstacles[i].gameObject.activeInHierarchy)
-				Obstacles[i].DestroyImmidiately();
+				Obstacles[i].DestroyImmediately();
 		}
 
 		for(int i = 0; i < PlatformBases.Count; i++)

@@ -30,7 +30,7 @@ public class MusicManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Difficultymanager.Instance.OnDifficultyIncreased += OnDifficultyIncreased;
+        DifficultyManager.Instance.OnDifficultyIncreased += OnDifficultyIncreased;
 
         menuMusic.PlayClip();
     }
