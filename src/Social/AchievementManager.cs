@@ -28,7 +28,7 @@ public class AchievementManager : MonoBehaviour {
     #region Fields  
     [SerializeField]
     private AchievementData[] gameAchievements;
-    private List<IAchievement> achievementDictionary = new List<IAchievement>(); 
+    private List<IAchievement> loadedAchievements = new List<IAchievement>(); 
     #endregion
 
     #region MonoBehaviour methods
@@ -63,10 +63,10 @@ public class AchievementManager : MonoBehaviour {
 
     private void OnAchievementsLoadedFromBackend(IAchievement[] ach)
     {
-        achievementDictionary.Clear();
+        loadedAchievements.Clear();
         for (int i = 0; i < ach.Length; i++)
         {
-            achievementDictionary.Add(ach[i]);
+            loadedAchievements.Add(ach[i]);
         }
     }
 
@@ -136,11 +136,11 @@ public class AchievementManager : MonoBehaviour {
     /// <param name="achievementId">Achievement identifier.</param>
     public IAchievement GetAchievement(string achievementId)
     {
-        for (int i = 0; i < achievementDictionary.Count; i++)
+        for (int i = 0; i < loadedAchievements.Count; i++)
         {
-            if(achievementDictionary[i].id == achievementId)
+            if(loadedAchievements[i].id == achievementId)
             {
-                return achievementDictionary[i];
+                return loadedAchievements[i];
             }
         }
         return null;

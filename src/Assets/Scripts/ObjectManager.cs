@@ -196,9 +196,9 @@ namespace DraraLix.Core
         }
 
         /// Destroys gameobject using GameObject reference
-        public void Destroy(GameObject gameObjectName) {
+        public void Destroy(GameObject objectInstance) {
             for (int i = 0; i < ActiveObjects.Count; i++) {
-                if (ActiveObjects[i] == gameObjectName) {
+                if (ActiveObjects[i] == objectInstance) {
                     GameObject gameObjectInstance = ActiveObjects[i];
                     if (InactiveObjects.Count >= MaxInactiveObjects) {
                         Object.Destroy(InactiveObjects[0]);
@@ -215,7 +215,7 @@ namespace DraraLix.Core
                     return;
                 }
             }
-            Debug.Log("Didn't find the GameObject, So I could not destroy it, Fix me/it :" + gameObjectName);
+            Debug.Log("Didn't find the GameObject, So I could not destroy it, Fix me/it :" + objectInstance);
         }
 
         private static GameObject ListContainsName(ref List<GameObject> list, string name) {

@@ -34,9 +34,9 @@ public class ObstacleWallOfDeath : BaseObstacle
 
         var chance = Random.Range(0, 101);
         moveDown = chance > 50 ? true : false;
-        var xPos = moveDown ? transform.position.y + initWallPosOffset : transform.position.y;
+        var yPos = moveDown ? transform.position.y + initWallPosOffset : transform.position.y;
 
-        wallObj.transform.position = new Vector3(transform.position.x, xPos, transform.position.z);
+        wallObj.transform.position = new Vector3(transform.position.x, yPos, transform.position.z);
         wallObjRender.material.color = SkinManager.Instance.GetCurrentTextureSkin().WorldSkin.Obstacle;
         wallObj.transform.DOMoveY(moveDown ? transform.position.y : transform.position.y + initWallPosOffset, movementDuration, false)
                   .SetEase(movementEasing).SetLoops(-1, LoopType.Yoyo);

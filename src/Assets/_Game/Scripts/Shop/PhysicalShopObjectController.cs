@@ -137,8 +137,8 @@ public abstract class PhysicalShopObjectController : MonoBehaviour
 
     private void CalculateClampPositions()
     {
-        float number = skinInfos.Count - 1;
-        maxLengthPos = centerPos - new Vector3(objectSpacing * number, 0f, -objectSpacing * number);
+        float lastIndex = skinInfos.Count - 1;
+        maxLengthPos = centerPos - new Vector3(objectSpacing * lastIndex, 0f, -objectSpacing * lastIndex);
     }
 
     private void ClampPosition()

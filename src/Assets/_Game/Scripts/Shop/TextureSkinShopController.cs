@@ -11,7 +11,7 @@ public class TextureSkinShopController : PhysicalShopObjectController
         base.Start();
     }
 
-    private void OnNewTextureSkinEarned(TextureSkin arg0)
+    private void OnNewTextureSkinEarned(TextureSkin skin)
     {
         UpdateShopObjects();
     }
