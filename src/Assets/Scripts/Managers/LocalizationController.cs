@@ -126,8 +126,7 @@ namespace DraraLix.Core
         {
             localizedText = new Dictionary<string, string>();
 
-            string path = string.Empty;
-            path = System.IO.Path.Combine(Application.streamingAssetsPath, jsonFileName);
+            string path = System.IO.Path.Combine(Application.streamingAssetsPath, jsonFileName);
             StartCoroutine(GetMobileLocalFile(path));
         }
         private void LoadJSONDataFromFile(string jsonData)

@@ -341,7 +341,7 @@ public class Platform : DraraLixObject
 			PlatformSpawner.Instance.Obstacles.Add(MyObstacle);
 			MyObstacle.transform.parent = null;
 
-			multiplier = Mathf.Min(Mathf.Max(Mathf.Pow((float)ScoreManager.Instance.GetScore(), 0.11f), 1), 2);
+			multiplier = Mathf.Min(Mathf.Max(Mathf.Pow(ScoreManager.Instance.GetScore(), 0.11f), 1), 2);
 
 			MyObstacle.Setup(0.6f / (DifficultyManager.Instance.CurrentDifficulty / 100f));
 

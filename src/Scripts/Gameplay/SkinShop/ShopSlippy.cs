@@ -43,7 +43,7 @@ public class ShopSlippy : UISwipeZoneObject
         }
         else
         {
-            render.material.color = new Color32((byte)220, (byte)220, (byte)220, (byte)150);
+            render.material.color = new Color32(220, 220, 220, 150);
             UILockCanvas.gameObject.SetActive(true);
         }
     }

@@ -21,7 +21,7 @@ namespace DraraLix.Core {
 
         public override void Show() {
             base.Show();
-            float scrollHeightNormalized = 1 - (float)LocalizationController.Instance.CurrentLanguageIndex / (float)(languages.Length -1);
+            float scrollHeightNormalized = 1 - (float)LocalizationController.Instance.CurrentLanguageIndex / (languages.Length -1);
             
             scrollRect.verticalNormalizedPosition = scrollHeightNormalized;
         }
@@ -30,7 +30,7 @@ namespace DraraLix.Core {
             languages = LocalizationController.Instance.SupportedLanguages;
 
             for(int i=0; i<languages.Length; i++) {
-                GameObject btnObj = Instantiate(uiLanguageButtonPrefab, contentParent, false) as GameObject;
+                GameObject btnObj = Instantiate(uiLanguageButtonPrefab, contentParent, false);
                 UILocalizationButton btn = btnObj.GetComponent<UILocalizationButton>();
                 btn.Setup(languages[i], i, this);
 

@@ -21,8 +21,7 @@ public class TextureSkinShopController : PhysicalShopObjectController
         for (int i = 0; i < skinInfos.Count; i++)
         {
             TextureSkin textureSkin = skinInfos[i].Skin as TextureSkin;
-            GameObject obj = null;
-            obj = Instantiate(textureSkin.ShopModelPrefab, transform.position + new Vector3(objectSpacing * i, 0f, -objectSpacing * i), textureSkin.ShopModelPrefab.transform.rotation);
+            GameObject obj = Instantiate(textureSkin.ShopModelPrefab, transform.position + new Vector3(objectSpacing * i, 0f, -objectSpacing * i), textureSkin.ShopModelPrefab.transform.rotation);
             obj.name = skinInfos[i].Skin.Name;
             obj.transform.SetParent(transform);
             TextureSkinShopObject textureSkinOb = obj.GetComponent<TextureSkinShopObject>();
