@@ -279,7 +279,7 @@ public class Platform : DraraLixObject
 	{
 
 
-		transform.DOMoveY(-2.5f, duration)
+		transform.DOMoveY(endTargetPosition, duration)
 					.SetEase(sinkEasing);
 	}
 
@@ -293,7 +293,7 @@ public class Platform : DraraLixObject
 		switch(tweenTarget)
 		{
 			case TweenTarget.Position:
-				transform.DOMoveY(-2.5f, SinkTime / (DifficultyManager.Instance.CurrentDifficulty / 100f))
+				transform.DOMoveY(endTargetPosition, SinkTime / (DifficultyManager.Instance.CurrentDifficulty / 100f))
 								 .SetEase(sinkEasing)
 								 .OnComplete(OnSinkTweenComplete);
 				break;

@@ -31,7 +31,7 @@ public class ShopSlippy : UISwipeZoneObject
 
         render.material.mainTexture = SkinManager.Instance.GetTextureAtlas(Skin.TextureAtlasIndex);
 
-        render.material.mainTextureOffset = new Vector2(Skin.TextureAtlasOffset.x * 0.2f, Skin.TextureAtlasOffset.y * 0.7f);
+        render.material.mainTextureOffset = new Vector2(Skin.TextureAtlasOffset.x * Slippy.SKIN_WIDTH, Skin.TextureAtlasOffset.y * Slippy.SKIN_HEIGHT);
     }
 
     public override void SetUnlocked(bool value)
