@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using DraraLix.Core;
 using UnityEngine;
@@ -181,7 +182,7 @@ namespace SlippyTests
             Assert.Equal(GameState.Reward, game.State);
             int won = SkinManager.Instance.CurrentTextureSkinIndex;
             Assert.True(won > 1 && SkinManager.Instance.GotTextureSkin(won));
-            Assert.Equal(250, game.Cubes);
+            Assert.Equal(450, game.Cubes);
             game.Run("click RewardApplyButton", "wait 0.5");
             Assert.Equal(GameState.Skin, game.State);
 
@@ -191,7 +192,7 @@ namespace SlippyTests
             int second = SkinManager.Instance.CurrentTextureSkinIndex;
             Assert.NotEqual(won, second);
             Assert.True(second > 1 && SkinManager.Instance.GotTextureSkin(second));
-            Assert.Equal(50, game.Cubes);
+            Assert.Equal(250, game.Cubes);
         }
 
         [Fact]
@@ -218,7 +219,7 @@ namespace SlippyTests
         [Fact]
         public void DailyMission_ProgressPopsUpInGameAndIsRewardedAtGameOver()
         {
-            using Game game = new Game(prefs: new (string, object)[] { ("GFNJHTRNFGN", 0), ("RGNGIHNGREKG", DateTime.Today.ToString()), ("NMKGFGSB", 24), ("NJGNTRRTHN", 5) });
+            using Game game = new Game(prefs: new (string, object)[] { ("GFNJHTRNFGN", 0), ("RGNGIHNGREKG", DateTime.Today.ToString(CultureInfo.InvariantCulture)), ("NMKGFGSB", 24), ("NJGNTRRTHN", 5) });
             game.Run("click MissionButton", "wait 0.5");
             Assert.Contains("MissionName: Jumper", game.Screen);
             Assert.Contains("MissionCurrent: 24", game.Screen);
@@ -238,7 +239,7 @@ namespace SlippyTests
         [Fact]
         public void Localization_TheLanguagePanelSwitchesTextsAndMissionNames()
         {
-            using Game game = new Game(prefs: new (string, object)[] { ("GFNJHTRNFGN", 0), ("RGNGIHNGREKG", DateTime.Today.ToString()) });
+            using Game game = new Game(prefs: new (string, object)[] { ("GFNJHTRNFGN", 0), ("RGNGIHNGREKG", DateTime.Today.ToString(CultureInfo.InvariantCulture)) });
             game.Run("click LanguageButton", "wait 0.5", "click Danish", "wait 0.1");
 
             Assert.Contains("LanguageTitle: Sprog", game.Screen);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using DraraLix.Core;
 using UnityEngine;
 using Xunit;
@@ -37,7 +38,7 @@ namespace SlippyTests
             Assert.Equal(7, StatTrackerController.Instance.GetStat(PlayerStat.JumpsTotalToday));
             Assert.False(game.Logged("New daily mission!"));
 
-            PlayerPrefs.SetString("RGNGIHNGREKG", DateTime.Today.AddDays(-1).ToString());
+            PlayerPrefs.SetString("RGNGIHNGREKG", DateTime.Today.AddDays(-1).ToString(CultureInfo.InvariantCulture));
             game.Start();
             Assert.True(game.Logged("New daily mission!"));
             Assert.Equal(0, StatTrackerController.Instance.GetStat(PlayerStat.JumpsTotalToday));
@@ -46,7 +47,7 @@ namespace SlippyTests
         [Fact]
         public void DailyMission_ACompletedMissionIsRewardedOnce_AnUnfinishedOneNotAtAll()
         {
-            using Game game = new Game(prefs: new (string, object)[] { ("GFNJHTRNFGN", 0), ("RGNGIHNGREKG", DateTime.Today.ToString()), ("NMKGFGSB", 24) });
+            using Game game = new Game(prefs: new (string, object)[] { ("GFNJHTRNFGN", 0), ("RGNGIHNGREKG", DateTime.Today.ToString(CultureInfo.InvariantCulture)), ("NMKGFGSB", 24) });
             Assert.False(DailyMissionController.Instance.TryUnlockDailyMission());
             Assert.Equal(0, game.Cubes);
 
@@ -59,7 +60,7 @@ namespace SlippyTests
         [Fact]
         public void StatTracker_PopsTodaysProgressUpAtEachThreshold()
         {
-            using Game game = new Game(prefs: new (string, object)[] { ("GFNJHTRNFGN", 0), ("RGNGIHNGREKG", DateTime.Today.ToString()) });
+            using Game game = new Game(prefs: new (string, object)[] { ("GFNJHTRNFGN", 0), ("RGNGIHNGREKG", DateTime.Today.ToString(CultureInfo.InvariantCulture)) });
             game.Play();
             StatTrackerController.Instance.AddToStat(PlayerStat.JumpsTotalToday, 4);
             Assert.Equal("0", game.Text("MissionProgress"));
@@ -75,7 +76,7 @@ namespace SlippyTests
         [Fact]
         public void StatTracker_TodaysTotalsAreSavedWhenTheRoundEndsAtTheMenu()
         {
-            using Game game = new Game(prefs: new (string, object)[] { ("GFNJHTRNFGN", 0), ("RGNGIHNGREKG", DateTime.Today.ToString()) });
+            using Game game = new Game(prefs: new (string, object)[] { ("GFNJHTRNFGN", 0), ("RGNGIHNGREKG", DateTime.Today.ToString(CultureInfo.InvariantCulture)) });
             game.Play();
             game.Hop();
             game.Hop();

@@ -50,6 +50,8 @@ namespace DraraLix.Core
         public void Logout()
         {
             PlayGamesPlatform.Instance.SignOut();
+            PlayerPrefs.SetInt("GNJDFGBE", 0);
+            hasLoggedIn = 0;
         }
         #endregion
 
@@ -65,6 +67,7 @@ namespace DraraLix.Core
             if (success)
             {
                 PlayerPrefs.SetInt("GNJDFGBE", 1);
+                hasLoggedIn = 1;
                 Debug.Log("Social Login Success");
 
             }

@@ -46,6 +46,7 @@ public class DifficultyManager : MonoBehaviour {
 	private void RestartMe()
 	{
 		currentIndex = 0;
+		DOTween.Kill(this);
 		CurrentDifficulty = diffuclties[currentIndex];
 	}
 
@@ -62,7 +63,7 @@ public class DifficultyManager : MonoBehaviour {
         if (OnDifficultyIncreased != null)
             OnDifficultyIncreased(currentIndex);
 
-		DOTween.To(UpdateDifficulty, CurrentDifficulty, diffuclties[currentIndex], 1.0f).SetEase(diffEase);
+		DOTween.To(UpdateDifficulty, CurrentDifficulty, diffuclties[currentIndex], 1.0f).SetEase(diffEase).SetTarget(this);
 	}
 
     private void UpdateDifficulty(float newDifficulty)

@@ -29,6 +29,7 @@ public class UIInGameProgressionMenu : MonoBehaviour
 
         transitions.ActivateTransition(true);
 
+        StopAllCoroutines();
         StartCoroutine(cHide(showTime));
     }
 

@@ -97,6 +97,7 @@ public class UIPanelTransitioner : MonoBehaviour {
 			else
 			{
 				OnAlphaValueChanged(AlphaTo);
+				OnTransitionForwardComplete();
 			}
 		}
 	}
@@ -131,6 +132,7 @@ public class UIPanelTransitioner : MonoBehaviour {
 			else
 			{
 				OnAlphaValueChanged(AlphaFrom);
+				OnTransitionBackwardComplete();
 			}
 		}
 	}

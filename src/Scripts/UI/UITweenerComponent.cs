@@ -94,6 +94,7 @@ public class UITweenerComponent : MonoBehaviour
 			else
 			{
 				OnAlphaValueChanged(AlphaTo);
+				OnTransitionForwardComplete();
 			}
 		}
 	}
@@ -129,6 +130,7 @@ public class UITweenerComponent : MonoBehaviour
 			else
 			{
 				OnAlphaValueChanged(AlphaFrom);
+				OnTransitionBackwardComplete();
 			}
 		}
 	}

@@ -29,8 +29,8 @@ namespace DraraLix.Core
 			if(destroyer != null)
 			{
 				StopCoroutine(destroyer);
-				ObjectManager.Instance.Deactivate(this.gameObject);
 			}
+			ObjectManager.Instance.Deactivate(this.gameObject);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -170,12 +171,14 @@ namespace DraraLix.Core
             {
                 Debug.Log("No previous date played. Unlocking daily mission...");
                 firstMission = true;
-                PlayerPrefs.SetString("RGNGIHNGREKG", todayDate.ToString());
+                PlayerPrefs.SetString("RGNGIHNGREKG", todayDate.ToString(CultureInfo.InvariantCulture));
                 UnlockNewDailyMission();
                 return;
             }
 
-            DateTime oldDate = Convert.ToDateTime(daySaved);
+            DateTime oldDate;
+            if (!DateTime.TryParse(daySaved, CultureInfo.InvariantCulture, DateTimeStyles.None, out oldDate) && !DateTime.TryParse(daySaved, out oldDate))
+                oldDate = DateTime.MinValue;
             TimeSpan difference = todayDate.Subtract(oldDate);
             // New day, unlock new daily mission
             if (difference.Days >= 1)
@@ -184,7 +187,7 @@ namespace DraraLix.Core
                 UnlockNewDailyMission();
 
                 // Set new date to today
-                PlayerPrefs.SetString("RGNGIHNGREKG", todayDate.ToString());
+                PlayerPrefs.SetString("RGNGIHNGREKG", todayDate.ToString(CultureInfo.InvariantCulture));
             }
             else
             {
@@ -206,12 +209,14 @@ namespace DraraLix.Core
             {
                 Debug.Log("No previous date played. Unlocking daily mission...");
                 firstMission = true;
-                PlayerPrefs.SetString("RGNGIHNGREKG", todayDate.ToString());
+                PlayerPrefs.SetString("RGNGIHNGREKG", todayDate.ToString(CultureInfo.InvariantCulture));
                 UnlockNewDailyMission();
                 return;
             }
 
-            DateTime oldDate = Convert.ToDateTime(daySaved);
+            DateTime oldDate;
+            if (!DateTime.TryParse(daySaved, CultureInfo.InvariantCulture, DateTimeStyles.None, out oldDate) && !DateTime.TryParse(daySaved, out oldDate))
+                oldDate = DateTime.MinValue;
             TimeSpan difference = todayDate.Subtract(oldDate);
             // New day, unlock new daily mission
             if (difference.Seconds >= 1)
@@ -220,7 +225,7 @@ namespace DraraLix.Core
                 UnlockNewDailyMission();
 
                 // Set new date to today
-                PlayerPrefs.SetString("RGNGIHNGREKG", todayDate.ToString());
+                PlayerPrefs.SetString("RGNGIHNGREKG", todayDate.ToString(CultureInfo.InvariantCulture));
             }
             else
             {

@@ -156,6 +156,12 @@ namespace DraraLix.Core
             {
                 LoadJSONDataFromFile(localFile.text);
             }
+            else
+            {
+                dataLoaded = false;
+                if(EventContainer.Instance.OnLocalizationDataLoaded != null)
+                EventContainer.Instance.OnLocalizationDataLoaded(dataLoaded);
+            }
         }
 
         #endregion

@@ -80,6 +80,7 @@ public class PlatformBase : MonoBehaviour
 
     public void LightsOn(bool fade)
     {
+        turnedOff = false;
         if (fade)
         {
             if (gameObject.activeInHierarchy)

@@ -194,10 +194,9 @@ public class UIGameOver : UIPanel {
 
 		if(EventContainer.Instance.PreviousState != GameState.Reward) {
 			SetupCurrencyCounters();
+			CountCurrencyCounters();
 		} else {
 			SetupCurrentCurrencyCounter(true);
 		}
-
-		CountCurrencyCounters();
 	}
 }

@@ -132,6 +132,8 @@ public class Platform : DraraLixObject
 	public bool IsDead = false;
 
 	private bool isInit;
+
+	private Coroutine fadeRoutine;
 	#endregion
 
 
@@ -148,8 +150,9 @@ public class Platform : DraraLixObject
 		{
 			if(gameObject.activeInHierarchy)
 			{
-				StopAllCoroutines();
-				StartCoroutine(DoFade(render.material.color, skin.WorldSkin.Platform, 0.3f));
+				if(fadeRoutine != null)
+					StopCoroutine(fadeRoutine);
+				fadeRoutine = StartCoroutine(DoFade(render.material.color, skin.WorldSkin.Platform, 0.3f));
 
 			} else
 			{

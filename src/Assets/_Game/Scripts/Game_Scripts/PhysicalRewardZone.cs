@@ -76,6 +76,8 @@ public class PhysicalRewardZone : MonoBehaviour
     public void Hide()
     {
         SkinManager.Instance.OnNewTextureSkinEarned -= OnNewSkinEarned;
+        lootBox.transform.DOKill();
+        claw.transform.DOKill();
         if (slippyReward != null)
             slippyReward.gameObject.SetActive(false);
         CameraFollower.Instance.SetCameraToPos(prevCamPos, true);

@@ -29,6 +29,8 @@ public class ScoreManager : MonoBehaviour
 
     private bool warningSoundTriggered;
 
+    private bool firstDeath;
+
 
     public int CurrentCombo
     {
@@ -66,6 +68,7 @@ public class ScoreManager : MonoBehaviour
         if (currentBestHighscore < 0)
         {
             GameAnalyticsController.Instance.LogCustomEvent("FirstStartup");
+            firstDeath = true;
             currentBestHighscore = 0;
             PlayerPrefs.SetInt("INGDHGR", currentBestHighscore);
         }
@@ -241,8 +244,9 @@ public class ScoreManager : MonoBehaviour
         UIGameOver gameOverPanel = UIController.Instance.GetPanel(GameState.GameOver) as UIGameOver;
 
         //Firstdeath
-        if (GetBestHighscore() == -1)
+        if (firstDeath)
         {
+            firstDeath = false;
             GameAnalyticsController.Instance.LogCustomEvent("PlayerFirstDeath");
         }
 

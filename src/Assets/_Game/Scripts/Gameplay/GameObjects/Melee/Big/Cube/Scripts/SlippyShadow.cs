@@ -52,5 +52,6 @@ public class SlippyShadow : MonoBehaviour
 
             yield return null;
         }
+        render.material.color = to;
     }
 }
